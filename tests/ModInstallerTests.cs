@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -29,6 +30,34 @@ namespace Tests
             Assert.True(Jar.ContainsFile("readme.txt"));
             Assert.True(Jar.ContainsFile("title/splashes.txt"));
             Jar.Close();
+        }
+
+        [Fact]
+        public void StartsFromAWorkingFolderOtherThanItsOwn()
+        {
+            // Notes the first window that opens and closes each, so that Main returns.
+            string FirstWindow = null;
+            EventHandler CloseWindows = (Sender, E) =>
+            {
+                foreach (Form Open in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    FirstWindow = FirstWindow ?? Open.GetType().Name;
+                    Open.Close();
+                }
+            };
+            string WorkingFolder = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = TestFolder.Create();
+            Application.Idle += CloseWindows;
+            try
+            {
+                typeof(MainWindow).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] });
+            }
+            finally
+            {
+                Application.Idle -= CloseWindows;
+                Environment.CurrentDirectory = WorkingFolder;
+            }
+            Assert.Equal("MainWindow", FirstWindow);
         }
 
         [Fact]

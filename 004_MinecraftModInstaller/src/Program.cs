@@ -14,9 +14,8 @@ namespace Minecraft.ModInstaller
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
 
-            // Both paths are relative, so they are looked up in the current working directory, not
-            // necessarily next to the executable.
-            if ( !System.IO.File.Exists("Minecraft.ContentInstaller.dll") || !System.IO.File.Exists ("ICSharpCode.SharpZipLib.dll") )
+            // Both files are looked up next to the executable, whatever the working directory.
+            if ( !System.IO.File.Exists(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Minecraft.ContentInstaller.dll")) || !System.IO.File.Exists (System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ICSharpCode.SharpZipLib.dll")) )
             {
                 MessageBox.Show("One or more files are missing from your installation.\n\nPlease ensure you extract all of the program's files to the same place.\n\nIf you need to download a new copy of the program, try http://tools-download.example/.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
