@@ -81,7 +81,7 @@ namespace Minecraft.ContentInstaller
         public void AddDirectory(string DirectoryPath)
         {
             // Any failure while adding the directory, including one thrown by BeginUpdate or
-            // CommitUpdate, is swallowed, so the caller never learns whether the entry was added.
+            // CommitUpdate, ends the update session and is passed on to the caller.
             try
             {
                 this.MinecraftBinary.BeginUpdate();
@@ -90,6 +90,8 @@ namespace Minecraft.ContentInstaller
             }
             catch
             {
+                this.MinecraftBinary.AbortUpdate();
+                throw;
             }
         }
         /// <summary>
@@ -123,8 +125,8 @@ namespace Minecraft.ContentInstaller
         /// </summary>
         public void Open()
         {
-            // Opens a new ZipFile over the jar path and replaces the current reference; the
-            // previous instance is not closed here.
+            // Closes the current ZipFile, releasing the jar, and opens a new one over the jar path.
+            MinecraftBinary.Close();
             LoadMinecraft();
         }
         /// <summary>
