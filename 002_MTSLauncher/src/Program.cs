@@ -13,8 +13,8 @@ namespace MTSLauncher
     {
         public static void Main()
         {
-            Assembly currentArchitecture = Assembly.GetExecutingAssembly();
-            string fullPath = currentArchitecture.Location;
+            Assembly currentAssembly = Assembly.GetExecutingAssembly();
+            string fullPath = currentAssembly.Location;
             fullPath = Directory.GetParent(fullPath).FullName;
 
             // Picks by the operating system's bitness, not this process's, so a 32-bit launcher on
