@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Windows.Forms;
-using ICSharpCode.SharpZipLib;
 using ICSharpCode.SharpZipLib.Zip;
 
 namespace Minecraft.ModInstaller
@@ -19,14 +17,14 @@ namespace Minecraft.ModInstaller
             if (Type == InputType.ZipFolder)
             {
                 // Unzip the files.
-                TimeSpan t = (DateTime.UtcNow - new DateTime(1970, 1, 1));
-                long Seconds = (long)Math.Floor(t.TotalSeconds);
+                TimeSpan SinceEpoch = (DateTime.UtcNow - new DateTime(1970, 1, 1));
+                long Seconds = (long)Math.Floor(SinceEpoch.TotalSeconds);
                 // Each zip goes to its own folder named by whole seconds since 1970, so two
                 // extractions within the same second share a folder.
                 String UnzipPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "MinecraftTools\\Temp\\" + Seconds);
 
-                FastZip z = new FastZip();
-                z.ExtractZip(InputPath, UnzipPath, "");
+                FastZip Unzipper = new FastZip();
+                Unzipper.ExtractZip(InputPath, UnzipPath, "");
                 InputPath = UnzipPath;
             }
 
