@@ -76,8 +76,8 @@ namespace Minecraft.ContentInstaller
         }
         /// <summary>
         /// Add a directory entry to the jar.
-        /// <param name="DirectoryPath">The directory to add</param>
         /// </summary>
+        /// <param name="DirectoryPath">The directory to add</param>
         public void AddDirectory(string DirectoryPath)
         {
             // Any failure while adding the directory, including one thrown by BeginUpdate or
